@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Downloader.Tests
+{
+    /// <summary>
+    /// Runs WinForms code on a thread of its own within a time limit, and drives the dialogs that
+    /// the main window opens, as a user would.
+    /// </summary>
+    internal static class Ui
+    {
+        /// <summary>
+        /// Texts of the message boxes closed while a dialog was driven.
+        /// </summary>
+        public static readonly List<string> Messages = new List<string>();
+
+        /// <summary>
+        /// Runs body on a new STA thread; fails when it throws or outlasts the limit.
+        /// </summary>
+        public static void Run(Action body, int seconds = 90)
+        {
+            Exception error = null;
+            Thread thread = new Thread(() =>
+            {
+                try
+                {
+                    body();
+                }
+                catch (Exception e)
+                {
+                    error = e;
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+            Assert.True(thread.Join(seconds * 1000), "The test did not finish within " + seconds + " s.");
+            if (error != null)
+            {
+                throw new Exception(error.Message, error);
+            }
+        }
+
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+        }
+
+        public static void Click(object owner, string button)
+        {
+            Field<Button>(owner, button).PerformClick();
+        }
+
+        /// <summary>
+        /// Clicks a main window button, then, while the dialog it opens is shown, calls step every
+        /// 100 ms until it returns true, and closes the dialog. Message boxes are closed and their
+        /// texts kept in Messages. Returns whether step finished before the limit.
+        /// </summary>
+        public static bool Dialog<T>(MainForm main, string button, Func<T, bool> step, int seconds = 30) where T : Form
+        {
+            DateTime deadline = DateTime.Now.AddSeconds(seconds);
+            bool done = false;
+            bool busy = false;
+            bool closing = false;
+            Exception error = null;
+            Messages.Clear();
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
+            {
+                timer.Interval = 100;
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                    {
+                        Messages.Add(box.Controls.Cast<Control>().Aggregate(box.Text, (text, c) => text + "|" + c.Text));
+                        box.Close();
+                    }
+                    T dialog = Application.OpenForms.OfType<T>().FirstOrDefault();
+                    if (busy || dialog == null || !dialog.Visible)
+                    {
+                        return;
+                    }
+                    busy = true;
+                    if (!done && !closing)
+                    {
+                        try
+                        {
+                            done = step(dialog);
+                        }
+                        catch (Exception ex)
+                        {
+                            error = ex;
+                            done = true;
+                        }
+                    }
+                    // The dialog is asked to close once; the Modbus dialogs finish closing when
+                    // their link has closed.
+                    if (!closing && (done || DateTime.Now > deadline))
+                    {
+                        closing = true;
+                        dialog.Close();
+                    }
+                    busy = false;
+                };
+                timer.Start();
+                Click(main, button);
+            }
+            if (error != null)
+            {
+                throw new Exception(error.Message, error);
+            }
+            return done;
+        }
+    }
+}
