@@ -137,6 +137,10 @@ namespace Downloader
         public LogRecordsForm(MainForm form)
         {
             InitializeComponent();
+            // Mono's RichTextBox throws when text is added to the end of a wrapped line, as the
+            // continuation reads of a long record do, so lines are not wrapped but scrolled.
+            logRecordsRichTextBox.WordWrap = false;
+            logRecordsRichTextBox.ScrollBars = RichTextBoxScrollBars.Both;
             MyParentForm = form;
         }
 

@@ -203,11 +203,6 @@ namespace Downloader
 			else
 				return false;
 		}
-		/// <summary>
-		/// numberOfPointsToRead is accepted but never stored in requestData. The queue therefore
-		/// sees its default value for the read count, and only the read start, write start and
-		/// write data are set.
-		/// </summary>
 		public bool TryReadWriteMultipleRegisters(byte slaveAddress, ushort startReadAddress, ushort numberOfPointsToRead,
 										ushort startWriteAddress, ushort[] writeData, int timeout, ModbusEventHandler onGoodReply, ModbusEventHandler onException, ModbusEventHandler onTimeout)
 		{
@@ -215,6 +210,7 @@ namespace Downloader
 			requestData.function = ModbusFunctionCodes.ReadWriteMultipleRegisters;
 			requestData.slaveAddress = slaveAddress;
 			requestData.startReadAddress = startReadAddress;
+			requestData.numberOfPointsToRead = numberOfPointsToRead;
 			requestData.startWriteAddress = startWriteAddress;
 			requestData.writeData = writeData;
 			requestData.timeout = timeout;

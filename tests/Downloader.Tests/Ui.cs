@@ -20,6 +20,11 @@ namespace Downloader.Tests
         public static readonly List<string> Messages = new List<string>();
 
         /// <summary>
+        /// The file name given to a save file dialog while a dialog is driven.
+        /// </summary>
+        public static string SaveAs;
+
+        /// <summary>
         /// Runs body on a new STA thread; fails when it throws or outlasts the limit.
         /// </summary>
         public static void Run(Action body, int seconds = 90)
@@ -59,32 +64,44 @@ namespace Downloader.Tests
         /// <summary>
         /// Clicks a main window button, then, while the dialog it opens is shown, calls step every
         /// 100 ms until it returns true, and closes the dialog. Message boxes are closed and their
-        /// texts kept in Messages. Returns whether step finished before the limit.
+        /// texts kept in Messages; a save file dialog saves as SaveAs. Returns how long the dialog
+        /// was open.
         /// </summary>
-        public static bool Dialog<T>(MainForm main, string button, Func<T, bool> step, int seconds = 30) where T : Form
+        public static TimeSpan Dialog<T>(MainForm main, string button, Func<T, bool> step, int seconds = 30) where T : Form
         {
-            DateTime deadline = DateTime.Now.AddSeconds(seconds);
+            DateTime start = DateTime.Now;
+            DateTime deadline = start.AddSeconds(seconds);
             bool done = false;
-            bool busy = false;
             bool closing = false;
             Exception error = null;
             Messages.Clear();
+            // Mono does not tick a timer again while its handler runs, so the message boxes and
+            // file dialogs a step opens are answered by a timer of their own.
+            using (System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer())
             using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
             {
-                timer.Interval = 100;
-                timer.Tick += (s, e) =>
+                answer.Interval = 100;
+                answer.Tick += (s, e) =>
                 {
                     foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
                     {
-                        Messages.Add(box.Controls.Cast<Control>().Aggregate(box.Text, (text, c) => text + "|" + c.Text));
+                        Messages.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
                         box.Close();
                     }
+                    foreach (Form files in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "DialogForm").ToList())
+                    {
+                        files.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = SaveAs;
+                        files.Controls.OfType<Button>().First(b => b.Text == "Save").PerformClick();
+                    }
+                };
+                timer.Interval = 100;
+                timer.Tick += (s, e) =>
+                {
                     T dialog = Application.OpenForms.OfType<T>().FirstOrDefault();
-                    if (busy || dialog == null || !dialog.Visible)
+                    if (dialog == null || !dialog.Visible)
                     {
                         return;
                     }
-                    busy = true;
                     if (!done && !closing)
                     {
                         try
@@ -104,8 +121,8 @@ namespace Downloader.Tests
                         closing = true;
                         dialog.Close();
                     }
-                    busy = false;
                 };
+                answer.Start();
                 timer.Start();
                 Click(main, button);
             }
@@ -113,7 +130,12 @@ namespace Downloader.Tests
             {
                 throw new Exception(error.Message, error);
             }
-            return done;
+            return DateTime.Now - start;
+        }
+
+        public static string Text(Form form, string control)
+        {
+            return Field<Control>(form, control).Text;
         }
     }
 }
