@@ -9,6 +9,7 @@ namespace Downloader
     {
         private SyslogSender.Syslog sl;
         private LogWriter lw;
+        private bool rfc3164;
 
         public Logger()
         {
@@ -48,6 +49,7 @@ namespace Downloader
                     this.sl = new SyslogSender.Syslog(new SyslogSender.SenderUdp(new IPEndPoint(addr, 514)));
                     this.sl.AppName = "ApplicationName";
                     this.sl.ProcID = "ProcessID";
+                    this.rfc3164 = Properties.Settings.Default.RFC3164;
                 }
                 else
                     MessageBox.Show("Logger.\nSet Syslog Server Address!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -58,7 +60,7 @@ namespace Downloader
         {
             if (this.sl != null)
             {
-                this.sl.SendMessage(level, SyslogSender.Facility.Local0, tag, pid, message);
+                SendSyslog(level, tag, pid, message);
             }
 
             if (this.lw != null)
@@ -72,7 +74,7 @@ namespace Downloader
             if (this.sl != null)
             {
                 // uint.MaxValue is passed when the caller gives no process id.
-                this.sl.SendMessage(level, SyslogSender.Facility.Local0, tag, uint.MaxValue, message);
+                SendSyslog(level, tag, uint.MaxValue, message);
             }
 
             if (this.lw != null)
@@ -87,7 +89,7 @@ namespace Downloader
             {
                 // Overloads without a level send at Debug. The log file receives only the tag and
                 // message; level and pid reach syslog alone.
-                this.sl.SendMessage(SyslogSender.Level.Debug, SyslogSender.Facility.Local0, tag, pid, message);
+                SendSyslog(SyslogSender.Level.Debug, tag, pid, message);
             }
 
             if (this.lw != null)
@@ -100,13 +102,25 @@ namespace Downloader
         {
             if (this.sl != null)
             {
-                this.sl.SendMessage(SyslogSender.Level.Debug, SyslogSender.Facility.Local0, tag, uint.MaxValue, message);
+                SendSyslog(SyslogSender.Level.Debug, tag, uint.MaxValue, message);
             }
 
             if (this.lw != null)
             {
                 this.lw.WriteToLog(tag, message, flush);
             }
+        }
+
+        /// <summary>
+        /// Sends in the format chosen in Settings: RFC 3164 with tag and pid, or RFC 5424 with the
+        /// tag as message ID.
+        /// </summary>
+        private void SendSyslog(SyslogSender.Level level, string tag, uint pid, string message)
+        {
+            if (this.rfc3164)
+                this.sl.SendMessage(level, SyslogSender.Facility.Local0, tag, pid, message);
+            else
+                this.sl.SendMessage(level, SyslogSender.Facility.Local0, tag, message);
         }
 
         /// <summary>

@@ -305,7 +305,7 @@ namespace Downloader
 
         /// <summary>
         /// Deletes matching files in the folder and its subfolders, and returns how many were
-        /// deleted. Only files whose extension exactly equals an entry are selected here.
+        /// deleted. Only the files the last search found are selected here.
         /// </summary>
         private int CleanDirectory(string folder, ref int index)
         {
@@ -357,7 +357,7 @@ namespace Downloader
                         MyParentForm.log.SendMessage("SearchDirectory", ext, false);
                     }
                 }
-                IEnumerable<string> filesToDel = files.Where(file => delExtensions.Contains(Path.GetExtension(file).ToLower())).Select(file => file.ToLower());
+                IEnumerable<string> filesToDel = files.Where(file => delFiles.Contains(file, StringComparer.OrdinalIgnoreCase));
                 if (MyParentForm.log.isEnabled())
                 {
                     MyParentForm.log.SendMessage("SearchDirectory", "Deleted Files:", false);

@@ -196,9 +196,19 @@ namespace DevExpress.XtraEditors
             get { return owner.Items[index]; }
         }
 
+        /// <summary>
+        /// An MRU list puts each added item at the top, so the last one added comes first.
+        /// </summary>
         public void AddRange(object[] items)
         {
-            owner.ChangeItems(list => list.AddRange(items));
+            if (owner is MRUEdit)
+            {
+                owner.ChangeItems(list => Array.ForEach(items, item => list.Insert(0, item)));
+            }
+            else
+            {
+                owner.ChangeItems(list => list.AddRange(items));
+            }
         }
 
         public void AddRange(StringCollection items)

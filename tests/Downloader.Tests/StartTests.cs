@@ -23,7 +23,7 @@ namespace Downloader.Tests
                     timer.Interval = 100;
                     timer.Tick += (s, e) =>
                     {
-                        shown = Application.OpenForms.OfType<MainForm>().FirstOrDefault(f => f.Visible);
+                        shown = Application.OpenForms.OfType<MainForm>().LastOrDefault(f => f.Visible && !f.IsDisposed);
                         if (shown != null)
                         {
                             timer.Stop();

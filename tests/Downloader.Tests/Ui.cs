@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -24,13 +25,37 @@ namespace Downloader.Tests
         /// </summary>
         public static string SaveAs;
 
+        private static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
+
         /// <summary>
-        /// Runs body on a new STA thread; fails when it throws or outlasts the limit.
+        /// Mono's WinForms is not safe with windows on several threads, so every test's windows
+        /// live on this one thread.
+        /// </summary>
+        private static readonly Thread uiThread = StartUiThread();
+
+        private static Thread StartUiThread()
+        {
+            Thread thread = new Thread(() =>
+            {
+                foreach (Action action in work.GetConsumingEnumerable())
+                {
+                    action();
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+            return thread;
+        }
+
+        /// <summary>
+        /// Runs body on the UI thread; fails when it throws or outlasts the limit.
         /// </summary>
         public static void Run(Action body, int seconds = 90)
         {
             Exception error = null;
-            Thread thread = new Thread(() =>
+            ManualResetEvent finished = new ManualResetEvent(false);
+            work.Add(() =>
             {
                 try
                 {
@@ -40,11 +65,9 @@ namespace Downloader.Tests
                 {
                     error = e;
                 }
+                finished.Set();
             });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.IsBackground = true;
-            thread.Start();
-            Assert.True(thread.Join(seconds * 1000), "The test did not finish within " + seconds + " s.");
+            Assert.True(uiThread.IsAlive && finished.WaitOne(seconds * 1000), "The test did not finish within " + seconds + " s.");
             if (error != null)
             {
                 throw new Exception(error.Message, error);
@@ -59,6 +82,15 @@ namespace Downloader.Tests
         public static void Click(object owner, string button)
         {
             Field<Button>(owner, button).PerformClick();
+        }
+
+        /// <summary>
+        /// A click on a check box, as the mouse gives it: its Click event, and a toggle when it
+        /// checks itself.
+        /// </summary>
+        public static void Check(object owner, string checkBox)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Field<CheckBox>(owner, checkBox), new object[] { EventArgs.Empty });
         }
 
         /// <summary>
@@ -97,8 +129,9 @@ namespace Downloader.Tests
                 timer.Interval = 100;
                 timer.Tick += (s, e) =>
                 {
-                    T dialog = Application.OpenForms.OfType<T>().FirstOrDefault();
-                    if (dialog == null || !dialog.Visible)
+                    // Forms closed by earlier tests may still be listed.
+                    T dialog = Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible && !f.IsDisposed);
+                    if (dialog == null)
                     {
                         return;
                     }

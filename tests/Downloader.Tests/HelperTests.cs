@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Utils.SysLogSender;
+using Xunit;
+
+namespace Downloader.Tests
+{
+    public class HelperTests
+    {
+        private static AsynchronousTCPClient Client(List<ConnectionStatus> states, AutoResetEvent changed)
+        {
+            AsynchronousTCPClient client = new AsynchronousTCPClient();
+            // The log is set first, as the client's comment asks.
+            client.Log = new Logger();
+            client.connectionStatusChangedEvent += (sender, e) =>
+            {
+                lock (states)
+                {
+                    states.Add(e.state);
+                }
+                changed.Set();
+            };
+            return client;
+        }
+
+        private static void WaitFor(List<ConnectionStatus> states, AutoResetEvent changed, ConnectionStatus state)
+        {
+            while (!Has(states, state))
+            {
+                Assert.True(changed.WaitOne(5000), "No " + state + ".");
+            }
+        }
+
+        private static bool Has(List<ConnectionStatus> states, ConnectionStatus state)
+        {
+            lock (states)
+            {
+                return states.Contains(state);
+            }
+        }
+
+        /// <summary>
+        /// Connect, Send, data from the server and Disconnect each raise their events, the states
+        /// in order.
+        /// </summary>
+        [Fact]
+        public void TcpClientConnectsSendsReceivesAndDisconnects()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            List<ConnectionStatus> states = new List<ConnectionStatus>();
+            AutoResetEvent changed = new AutoResetEvent(false);
+            ManualResetEvent sentEvent = new ManualResetEvent(false);
+            ManualResetEvent receivedEvent = new ManualResetEvent(false);
+            byte[] sent = null;
+            byte[] received = null;
+            AsynchronousTCPClient client = Client(states, changed);
+            client.dataSentEvent += (sender, e) => { sent = e.data; sentEvent.Set(); };
+            client.dataReceivedEvent += (sender, e) => { received = e.data; receivedEvent.Set(); };
+            client.ConnectToServer("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
+            using (TcpClient peer = listener.AcceptTcpClient())
+            {
+                WaitFor(states, changed, ConnectionStatus.Connected);
+                client.Send(Encoding.ASCII.GetBytes("ping"));
+                Assert.True(sentEvent.WaitOne(5000));
+                byte[] buffer = new byte[4];
+                peer.GetStream().Read(buffer, 0, 4);
+                peer.GetStream().Write(Encoding.ASCII.GetBytes("pong"), 0, 4);
+                Assert.True(receivedEvent.WaitOne(5000));
+                client.Disconnect();
+                WaitFor(states, changed, ConnectionStatus.DisconnectedByUser);
+                Assert.Equal("ping", Encoding.ASCII.GetString(buffer));
+            }
+            listener.Stop();
+            Assert.Equal("ping", Encoding.ASCII.GetString(sent));
+            Assert.Equal("pong", Encoding.ASCII.GetString(received));
+            Assert.Equal("Connecting, Connected, Disconnecting, DisconnectedByUser", string.Join(", ", states));
+        }
+
+        [Fact]
+        public void TcpClientReportsTheFailureWhenNothingListens()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            List<ConnectionStatus> states = new List<ConnectionStatus>();
+            AutoResetEvent changed = new AutoResetEvent(false);
+            AsynchronousTCPClient client = Client(states, changed);
+            ConnectionStatusChangedEventArgs last = null;
+            client.connectionStatusChangedEvent += (sender, e) => last = e;
+            client.ConnectToServer("127.0.0.1", port);
+            WaitFor(states, changed, ConnectionStatus.DisconnectedByHost);
+            Assert.Equal((int)SocketError.ConnectionRefused, last.errorCode);
+            client.Send(new byte[] { 1 });
+            Assert.Equal("Connecting, DisconnectedByHost", string.Join(", ", states));
+        }
+
+        [Fact]
+        public void SysLogSenderSendsItsLineToPort514()
+        {
+            using (UdpClient server = new UdpClient(new IPEndPoint(IPAddress.Loopback, 514)))
+            {
+                server.Client.ReceiveTimeout = 2000;
+                Sender.Send("127.0.0.1", "hello there");
+                IPEndPoint from = null;
+                Assert.Matches(@"^Warning: \d\d-\d\d-\d\d \d\d:\d\d:\d\d\.\d{3} " + Dns.GetHostName() + " hello there$", Encoding.ASCII.GetString(server.Receive(ref from)));
+            }
+        }
+    }
+}
