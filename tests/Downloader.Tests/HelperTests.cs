@@ -11,7 +11,7 @@ namespace Downloader.Tests
 {
     public class HelperTests
     {
-        private static AsynchronousTCPClient Client(List<ConnectionStatus> states, AutoResetEvent changed)
+        private static AsynchronousTCPClient Client(List<ConnectionStatusChangedEventArgs> states, AutoResetEvent changed)
         {
             AsynchronousTCPClient client = new AsynchronousTCPClient();
             // The log is set first, as the client's comment asks.
@@ -20,14 +20,14 @@ namespace Downloader.Tests
             {
                 lock (states)
                 {
-                    states.Add(e.state);
+                    states.Add(e);
                 }
                 changed.Set();
             };
             return client;
         }
 
-        private static void WaitFor(List<ConnectionStatus> states, AutoResetEvent changed, ConnectionStatus state)
+        private static void WaitFor(List<ConnectionStatusChangedEventArgs> states, AutoResetEvent changed, ConnectionStatus state)
         {
             while (!Has(states, state))
             {
@@ -35,11 +35,11 @@ namespace Downloader.Tests
             }
         }
 
-        private static bool Has(List<ConnectionStatus> states, ConnectionStatus state)
+        private static bool Has(List<ConnectionStatusChangedEventArgs> states, ConnectionStatus state)
         {
             lock (states)
             {
-                return states.Contains(state);
+                return states.Exists(e => e.state == state);
             }
         }
 
@@ -52,7 +52,7 @@ namespace Downloader.Tests
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
-            List<ConnectionStatus> states = new List<ConnectionStatus>();
+            List<ConnectionStatusChangedEventArgs> states = new List<ConnectionStatusChangedEventArgs>();
             AutoResetEvent changed = new AutoResetEvent(false);
             ManualResetEvent sentEvent = new ManualResetEvent(false);
             ManualResetEvent receivedEvent = new ManualResetEvent(false);
@@ -78,7 +78,7 @@ namespace Downloader.Tests
             listener.Stop();
             Assert.Equal("ping", Encoding.ASCII.GetString(sent));
             Assert.Equal("pong", Encoding.ASCII.GetString(received));
-            Assert.Equal("Connecting, Connected, Disconnecting, DisconnectedByUser", string.Join(", ", states));
+            Assert.Equal("Connecting, Connected, Disconnecting, DisconnectedByUser", string.Join(", ", states.ConvertAll(e => e.state)));
         }
 
         [Fact]
@@ -88,16 +88,14 @@ namespace Downloader.Tests
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            List<ConnectionStatus> states = new List<ConnectionStatus>();
+            List<ConnectionStatusChangedEventArgs> states = new List<ConnectionStatusChangedEventArgs>();
             AutoResetEvent changed = new AutoResetEvent(false);
             AsynchronousTCPClient client = Client(states, changed);
-            ConnectionStatusChangedEventArgs last = null;
-            client.connectionStatusChangedEvent += (sender, e) => last = e;
             client.ConnectToServer("127.0.0.1", port);
             WaitFor(states, changed, ConnectionStatus.DisconnectedByHost);
-            Assert.Equal((int)SocketError.ConnectionRefused, last.errorCode);
+            Assert.Equal((int)SocketError.ConnectionRefused, states[1].errorCode);
             client.Send(new byte[] { 1 });
-            Assert.Equal("Connecting, DisconnectedByHost", string.Join(", ", states));
+            Assert.Equal("Connecting, DisconnectedByHost", string.Join(", ", states.ConvertAll(e => e.state)));
         }
 
         [Fact]

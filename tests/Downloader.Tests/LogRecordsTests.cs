@@ -9,24 +9,6 @@ namespace Downloader.Tests
 {
     public class LogRecordsTests
     {
-        /// <summary>
-        /// Opens Log Records from the main window and runs the steps in turn, each until it
-        /// returns true.
-        /// </summary>
-        private static void LogRecords(params Func<LogRecordsForm, bool>[] steps)
-        {
-            int next = 0;
-            Ui.Run(() =>
-            {
-                using (MainForm main = new MainForm())
-                {
-                    main.Show();
-                    Ui.Dialog<LogRecordsForm>(main, "logRecordsButton", dialog => steps[next](dialog) && ++next == steps.Length, 40);
-                }
-            });
-            Assert.True(next == steps.Length, "Log Records stopped at step " + next + ".");
-        }
-
         private static string Log(LogRecordsForm dialog)
         {
             return Ui.Text(dialog, "logRecordsRichTextBox").Replace("\r\n", "\n");
@@ -43,7 +25,7 @@ namespace Downloader.Tests
             {
                 Settings.Default.LogRecordsTextMode = "HEX";
                 string hex = null;
-                LogRecords(dialog =>
+                Ui.Steps<LogRecordsForm>("logRecordsButton", dialog =>
                 {
                     hex = Log(dialog);
                     return Ui.Text(dialog, "indexTextBox") == "3" && hex.EndsWith("28 29 2A 2B");
@@ -59,7 +41,7 @@ namespace Downloader.Tests
                 Assert.Equal("ASCII", Settings.Default.LogRecordsTextMode);
 
                 string ascii = null;
-                LogRecords(dialog =>
+                Ui.Steps<LogRecordsForm>("logRecordsButton", dialog =>
                 {
                     ascii = Log(dialog);
                     return Ui.Text(dialog, "indexTextBox") == "3" && ascii.EndsWith("()*+");
@@ -76,7 +58,7 @@ namespace Downloader.Tests
             {
                 string saved = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".rtf");
                 Ui.SaveAs = saved;
-                LogRecords(dialog => Ui.Text(dialog, "heatMeterTypeTextBox").TrimEnd('\0') == "HM-TEST"
+                Ui.Steps<LogRecordsForm>("logRecordsButton", dialog => Ui.Text(dialog, "heatMeterTypeTextBox").TrimEnd('\0') == "HM-TEST"
                         && Ui.Text(dialog, "indexTextBox") == "3",
                     dialog =>
                     {

@@ -8,20 +8,6 @@ namespace Downloader.Tests
 {
     public class SettingsTests
     {
-        private static void Settings(params Func<SettingsForm, bool>[] steps)
-        {
-            int next = 0;
-            Ui.Run(() =>
-            {
-                using (MainForm main = new MainForm())
-                {
-                    main.Show();
-                    Ui.Dialog<SettingsForm>(main, "settingsButton", dialog => steps[next](dialog) && ++next == steps.Length);
-                }
-            });
-            Assert.True(next == steps.Length, "Settings stopped at step " + next + ".");
-        }
-
         /// <summary>
         /// The saved values load; closing without OK keeps them; OK saves a newly typed port as
         /// the selected entry, shown next time and used by Read Info, and a password that is no
@@ -36,7 +22,7 @@ namespace Downloader.Tests
                 Downloader.Properties.Settings.Default.PasswordII = 42;
                 Downloader.Properties.Settings.Default.Verify = false;
                 Downloader.Properties.Settings.Default.Save();
-                Settings(dialog =>
+                Ui.Steps<SettingsForm>("settingsButton", dialog =>
                 {
                     Assert.Equal("42", Ui.Text(dialog, "passwordIITextBox"));
                     Assert.False(Ui.Field<CheckBox>(dialog, "verifyCheckBox").Checked);
@@ -47,7 +33,7 @@ namespace Downloader.Tests
                 });
                 Assert.Equal(42u, new Settings().PasswordII);
 
-                Settings(dialog =>
+                Ui.Steps<SettingsForm>("settingsButton", dialog =>
                 {
                     Ui.Field<TextBox>(dialog, "passwordIITextBox").Text = "seven";
                     Ui.Field<MRUEdit>(dialog, "portMruEdit").Text = device.Simulator.Port.ToString();
@@ -59,7 +45,7 @@ namespace Downloader.Tests
                 Assert.Equal(0u, saved.PasswordII);
                 Assert.Equal(device.Simulator.Port.ToString(), saved.Port[saved.PortIndex]);
                 Assert.Equal(2, saved.Port.Count);
-                Settings(dialog => Ui.Text(dialog, "portMruEdit") == device.Simulator.Port.ToString());
+                Ui.Steps<SettingsForm>("settingsButton", dialog => Ui.Text(dialog, "portMruEdit") == device.Simulator.Port.ToString());
 
                 string info = null;
                 Ui.Run(() =>
@@ -84,7 +70,7 @@ namespace Downloader.Tests
         {
             Device.UseEthernet(502, 1);
             Downloader.Properties.Settings.Default.RFC3164 = true;
-            Settings(dialog =>
+            Ui.Steps<SettingsForm>("settingsButton", dialog =>
             {
                 Ui.Check(dialog, "serialCheckBox");
                 Assert.True(Ui.Field<CheckBox>(dialog, "serialCheckBox").Checked);
@@ -109,7 +95,7 @@ namespace Downloader.Tests
         public void DownloaderModeHidesItsThreeGroups()
         {
             int fullWidth = 0;
-            Settings(dialog =>
+            Ui.Steps<SettingsForm>("settingsButton", dialog =>
             {
                 fullWidth = dialog.Width;
                 return true;
@@ -117,7 +103,7 @@ namespace Downloader.Tests
             Downloader.Properties.Settings.Default.Downloader = true;
             try
             {
-                Settings(dialog =>
+                Ui.Steps<SettingsForm>("settingsButton", dialog =>
                 {
                     Assert.False(Ui.Field<GroupBox>(dialog, "passwordGroupBox").Visible);
                     Assert.False(Ui.Field<GroupBox>(dialog, "downloaderGroupBox").Visible);

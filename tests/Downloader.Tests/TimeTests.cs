@@ -10,23 +10,6 @@ namespace Downloader.Tests
 {
     public class TimeTests
     {
-        /// <summary>
-        /// Opens Time from the main window and runs the steps in turn, each until it returns true.
-        /// </summary>
-        private static void Time(params Func<TimeForm, bool>[] steps)
-        {
-            int next = 0;
-            Ui.Run(() =>
-            {
-                using (MainForm main = new MainForm())
-                {
-                    main.Show();
-                    Ui.Dialog<TimeForm>(main, "timeButton", dialog => steps[next](dialog) && ++next == steps.Length, 40);
-                }
-            });
-            Assert.True(next == steps.Length, "Time stopped at step " + next + ".");
-        }
-
         private static string Seconds(ushort[] registers, int index)
         {
             uint seconds = ((uint)registers[index] << 16) | registers[index + 1];
@@ -38,7 +21,7 @@ namespace Downloader.Tests
         {
             using (Device device = new Device())
             {
-                Time(dialog => Ui.Text(dialog, "utcTimeTextBox") == Seconds(device.Registers, 65110)
+                Ui.Steps<TimeForm>("timeButton", dialog => Ui.Text(dialog, "utcTimeTextBox") == Seconds(device.Registers, 65110)
                         && Ui.Text(dialog, "timeZoneTextBox") == "+01:00" && Ui.Text(dialog, "dayOfYearTextBox") == "166"
                         && Ui.Field<Panel>(dialog, "ledPanel").BackColor == Color.Lime,
                     dialog =>
@@ -61,7 +44,7 @@ namespace Downloader.Tests
             using (Device device = new Device())
             {
                 string unitedStates = null;
-                Time(dialog => Ui.Field<ComboBox>(dialog, "regionComboBox").Text.Contains("(DE,")
+                Ui.Steps<TimeForm>("timeButton", dialog => Ui.Field<ComboBox>(dialog, "regionComboBox").Text.Contains("(DE,")
                         && Ui.Field<SpinEdit>(dialog, "hourSpinEdit").Value == 1 && Ui.Field<Button>(dialog, "setButton").Enabled,
                     dialog =>
                     {
@@ -97,7 +80,7 @@ namespace Downloader.Tests
             using (Device device = new Device())
             {
                 device.Registers[64999] = 0xFFFF;
-                Time(dialog => Ui.Text(dialog, "server2TextBox").TrimEnd('\0') == "time.example.net"
+                Ui.Steps<TimeForm>("timeButton", dialog => Ui.Text(dialog, "server2TextBox").TrimEnd('\0') == "time.example.net"
                         && Ui.Text(dialog, "periodTextBox") == "3600" && Ui.Field<CheckBox>(dialog, "useSynchronizationModuleCheckBox").Checked
                         && Ui.Text(dialog, "serverTextBox").TrimEnd('\0') == "pool.ntp.org" && Ui.Text(dialog, "timeDifferenceTextBox") == "+0 00:00:02"
                         && Ui.Field<Panel>(dialog, "synchronizePanel").BackColor == Color.Lime && Ui.Text(dialog, "startStopButton") == FormStrings.strStop,
@@ -126,7 +109,7 @@ namespace Downloader.Tests
         {
             using (new Device())
             {
-                Time(dialog => Ui.Text(dialog, "periodTextBox") == "3600",
+                Ui.Steps<TimeForm>("timeButton", dialog => Ui.Text(dialog, "periodTextBox") == "3600",
                     dialog =>
                     {
                         TextBox period = Ui.Field<TextBox>(dialog, "periodTextBox");
@@ -152,7 +135,7 @@ namespace Downloader.Tests
             using (Device device = new Device())
             {
                 int port = device.Simulator.Port;
-                Time(dialog => Ui.Field<Panel>(dialog, "ledPanel").BackColor == Color.Lime && Ui.Text(dialog, "utcTimeTextBox") != "",
+                Ui.Steps<TimeForm>("timeButton", dialog => Ui.Field<Panel>(dialog, "ledPanel").BackColor == Color.Lime && Ui.Text(dialog, "utcTimeTextBox") != "",
                     dialog =>
                     {
                         device.Simulator.Stop();

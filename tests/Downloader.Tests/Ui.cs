@@ -166,6 +166,24 @@ namespace Downloader.Tests
             return DateTime.Now - start;
         }
 
+        /// <summary>
+        /// Opens a dialog from a new main window and runs the steps in turn, each until it returns
+        /// true; fails at the step that did not finish within the limit.
+        /// </summary>
+        public static void Steps<T>(string button, params Func<T, bool>[] steps) where T : Form
+        {
+            int next = 0;
+            Run(() =>
+            {
+                using (MainForm main = new MainForm())
+                {
+                    main.Show();
+                    Dialog<T>(main, button, dialog => steps[next](dialog) && ++next == steps.Length, 40);
+                }
+            });
+            Assert.True(next == steps.Length, typeof(T).Name + " stopped at step " + next + ".");
+        }
+
         public static string Text(Form form, string control)
         {
             return Field<Control>(form, control).Text;
