@@ -5,7 +5,6 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Text.RegularExpressions;
 using DevExpress.XtraEditors;
 using Downloader.Properties;
 using Xunit;

@@ -75,14 +75,14 @@ namespace Downloader.Tests
                 port = device.Simulator.Port;
             }
             Device.UseEthernet(port, 1);
-            DateTime clicked = DateTime.MaxValue;
+            bool clicked = false;
             TimeSpan open;
             ReadInfo(30, dialog =>
             {
-                if (clicked == DateTime.MaxValue)
+                if (!clicked)
                 {
                     Ui.Click(dialog, "readCancelButton");
-                    clicked = DateTime.Now;
+                    clicked = true;
                 }
                 return false;
             }, out open);
