@@ -5,7 +5,7 @@ namespace Common.Logging
 {
     /// <summary>
     /// Appends timestamped lines to Downloader.log beside the program. One writer serves every
-    /// thread, so each line is written under a lock.
+    /// thread, so each line is written under a lock, and reaches the file as it is written.
     /// </summary>
     public class LogWriter
     {
@@ -15,7 +15,7 @@ namespace Common.Logging
 
         private LogWriter()
         {
-            writer = new StreamWriter(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Downloader.log"), true);
+            writer = new StreamWriter(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Downloader.log"), true) { AutoFlush = true };
         }
 
         public static LogWriter Instance

@@ -113,14 +113,14 @@ namespace Downloader
 
         /// <summary>
         /// Sends in the format chosen in Settings: RFC 3164 with tag and pid, or RFC 5424 with the
-        /// tag as message ID.
+        /// tag as message ID, its spaces made '_' since a message ID is one word.
         /// </summary>
         private void SendSyslog(SyslogSender.Level level, string tag, uint pid, string message)
         {
             if (this.rfc3164)
                 this.sl.SendMessage(level, SyslogSender.Facility.Local0, tag, pid, message);
             else
-                this.sl.SendMessage(level, SyslogSender.Facility.Local0, tag, message);
+                this.sl.SendMessage(level, SyslogSender.Facility.Local0, tag.Replace(' ', '_'), message);
         }
 
         /// <summary>

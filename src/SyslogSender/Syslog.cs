@@ -46,12 +46,12 @@ namespace SyslogSender
             string priStr = string.Format("<{0}>", priVal);
 
             //Time Stamp
-            string timeStr = DateTime.Now.ToString("MMM dd HH:mm:ss ");
+            string timeStr = DateTime.Now.ToString("MMM dd HH:mm:ss");
             CultureInfo ci = System.Threading.Thread.CurrentThread.CurrentCulture;
             // en-US keeps the month abbreviation English whatever the user's culture is. The
             // previous culture is restored right after.
             System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
-            timeStr = DateTime.Now.ToString("MMM dd HH:mm:ss ");
+            timeStr = DateTime.Now.ToString("MMM dd HH:mm:ss");
             System.Threading.Thread.CurrentThread.CurrentCulture = ci;
 
             //Host

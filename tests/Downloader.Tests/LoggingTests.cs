@@ -13,30 +13,32 @@ namespace Downloader.Tests
 {
     public class LoggingTests : IDisposable
     {
-        public LoggingTests()
-        {
-            Device.UseEthernet(502, 1);
-            Settings.Default.SearchPath = Path.GetTempPath();
-        }
+        private readonly Device device = new Device();
 
         public void Dispose()
         {
+            device.Dispose();
             Settings.Default.LogFile = false;
             Settings.Default.LogSyslog = false;
             Settings.Default.RFC3164 = true;
         }
 
         /// <summary>
-        /// Opens and closes Search Directory from a main window built with the settings as they are.
+        /// Runs Read Info, which closes by itself, from a main window built with the settings as
+        /// they are; then runs after while that window is still open.
         /// </summary>
-        private static void OpenAndCloseADialog()
+        private static void OpenAndCloseADialog(Action after = null)
         {
             Ui.Run(() =>
             {
                 using (MainForm main = new MainForm())
                 {
                     main.Show();
-                    Ui.Dialog<SearchDirectoryForm>(main, "searchDirectoryButton", dialog => true);
+                    Ui.Dialog<ReadInfoForm>(main, "readInfoButton", dialog => false, 20);
+                    if (after != null)
+                    {
+                        after();
+                    }
                 }
             });
         }
@@ -49,22 +51,26 @@ namespace Downloader.Tests
             }
         }
 
+        /// <summary>
+        /// A dialog's lines are in the file once it has closed, while the program keeps running.
+        /// </summary>
         [Fact]
         public void WithLogFileOnTheDialogsWriteToTheLogFile()
         {
             Settings.Default.LogFile = true;
-            OpenAndCloseADialog();
-            Assert.Matches(@"\d{4}-\d\d-\d\d \d\d:\d\d:\d\d\.\d{3} SearchDirectory: Form Load\.\n.*SearchDirectory: Form Closing\.", LogFile());
+            string log = null;
+            OpenAndCloseADialog(() => log = LogFile());
+            Assert.Matches(@"\d{4}-\d\d-\d\d \d\d:\d\d:\d\d\.\d{3} Read Info: Form Load\.\n(.*\n)*.*Read Info: On Close Event\n", log);
         }
 
         /// <summary>
         /// With Syslog on, the messages go by UDP to port 514 of the server in Settings, in the
-        /// format chosen there.
+        /// format chosen there: each header field, one space apart, for a tag with a space.
         /// </summary>
         [Theory]
-        [InlineData(true, @"^<135>[A-Z][a-z]{2} \d\d \d\d:\d\d:\d\d +\S+ SearchDirectory: Form Load\.$")]
-        [InlineData(false, @"^<135>1 \d{4}-\d\d-\d\dT\d\d:\d\d:\d\d\.\d{6}[+-]\d\d:\d\d \S+ ApplicationName ProcessID SearchDirectory - \uFEFFForm Load\.$")]
-        public void WithSyslogOnMessagesReachTheServerInTheChosenFormat(bool rfc3164, string form)
+        [InlineData(true, new[] { "<135>[A-Z][a-z]{2}", @"\d\d", @"\d\d:\d\d:\d\d", @"\S+", @"Read Info: Form Load\." })]
+        [InlineData(false, new[] { "<135>1", @"\d{4}-\d\d-\d\dT\d\d:\d\d:\d\d\.\d{6}[+-]\d\d:\d\d", @"\S+", "ApplicationName", "ProcessID", "Read_Info", "-", @"\uFEFFForm Load\." })]
+        public void WithSyslogOnMessagesReachTheServerInTheChosenFormat(bool rfc3164, string[] fields)
         {
             Settings.Default.LogSyslog = true;
             Settings.Default.SyslogServer = new StringCollection { "127.0.0.1" };
@@ -79,7 +85,12 @@ namespace Downloader.Tests
                 IPEndPoint from = null;
                 received.Add(Encoding.UTF8.GetString(server.Receive(ref from)));
             }
-            Assert.Matches(form, received[0]);
+            string[] header = received[0].Split(new[] { ' ' }, fields.Length);
+            Assert.Equal(fields.Length, header.Length);
+            for (int i = 0; i < fields.Length; i++)
+            {
+                Assert.Matches("^" + fields[i] + "$", header[i]);
+            }
         }
 
         /// <summary>
