@@ -203,7 +203,7 @@ namespace Downloader
         {
             try
             {
-                this.directoryTextBox.Text = folder.ToLower();
+                this.directoryTextBox.Text = folder;
                 this.directoryTextBox.Refresh();
                 string[] subDirectories = Directory.GetDirectories(folder);
 
@@ -229,7 +229,7 @@ namespace Downloader
                     // Keeps only the extensions that are both present in this folder and
                     // requested. Comparison is case-insensitive because both sides are lowercase.
                     var extensions = files_.Select(file => Path.GetExtension(file).ToLower()).Intersect(this.delExtensions);
-                    IEnumerable<string> filesToDel = files_.Where(file => extensions.Contains(Path.GetExtension(file).ToLower())).Select(file => file.ToLower());
+                    IEnumerable<string> filesToDel = files_.Where(file => extensions.Contains(Path.GetExtension(file).ToLower()));
                     this.delFiles = this.delFiles.Concat(filesToDel);
 
                     foreach (string ext in this.delExtensions)
@@ -239,13 +239,6 @@ namespace Downloader
                             // The leading '*' removed when the list was parsed is put back.
                             // Example: ".t?t" searches for "*.t?t".
                             string[] files = Directory.GetFiles(folder, "*" + ext);
-
-                            for (int i = 0; i < files.Count(); i++ )
-                            {
-                                // Paths are lowercased so they compare equal to the lowercased
-                                // entries in filesToDel.
-                                files[i] = files[i].ToLower();
-                            }
 
                             List<string> list = new List<string>();
                             list.AddRange(files);
@@ -318,7 +311,7 @@ namespace Downloader
             }
             try
             {
-                this.directoryTextBox.Text = folder.ToLower();
+                this.directoryTextBox.Text = folder;
                 this.directoryTextBox.Refresh();
 
                 string[] files = null;
@@ -357,7 +350,7 @@ namespace Downloader
                         MyParentForm.log.SendMessage("SearchDirectory", ext, false);
                     }
                 }
-                IEnumerable<string> filesToDel = files.Where(file => delFiles.Contains(file, StringComparer.OrdinalIgnoreCase));
+                IEnumerable<string> filesToDel = files.Where(file => delFiles.Contains(file));
                 if (MyParentForm.log.isEnabled())
                 {
                     MyParentForm.log.SendMessage("SearchDirectory", "Deleted Files:", false);
@@ -374,7 +367,7 @@ namespace Downloader
                         // Progress is scaled to the bar's Maximum (1000000). Example: the 100th of
                         // 250 files gives 1000000 * 100 / 250 = 400000. index is shared by ref
                         // across all folders, so the bar tracks the whole tree and not one folder.
-                        int position = this.delProgressBarControl.Properties.Maximum * (++index) / this.filesToDelete;
+                        int position = (int)((long)this.delProgressBarControl.Properties.Maximum * (++index) / this.filesToDelete);
                         // The bar is never moved backwards. A smaller value shows the numbers in a
                         // message box and leaves the position unchanged.
                         if (position < this.delProgressBarControl.Position)
@@ -439,8 +432,7 @@ namespace Downloader
                 }
                 if (fDialog.ShowDialog() == DialogResult.OK)
                 {
-                    // The chosen path is stored in lowercase.
-                    this.pathTextBox.Text = fDialog.SelectedPath.ToLower();
+                    this.pathTextBox.Text = fDialog.SelectedPath;
                 }
             }
         }

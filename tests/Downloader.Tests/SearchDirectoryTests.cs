@@ -9,12 +9,12 @@ namespace Downloader.Tests
 {
     public class SearchDirectoryTests : IDisposable
     {
-        private readonly string root = Path.Combine(Path.GetTempPath(), "search-" + Guid.NewGuid().ToString("N"));
+        private readonly string root = Path.Combine(Path.GetTempPath(), "Search-" + Guid.NewGuid().ToString("N"));
 
         public SearchDirectoryTests()
         {
-            Directory.CreateDirectory(Path.Combine(root, "sub"));
-            foreach (string file in new[] { "a.tmp", "b.bak", "c.txt", "noext", "sub/d.tmp", "sub/e.bik" })
+            Directory.CreateDirectory(Path.Combine(root, "Sub"));
+            foreach (string file in new[] { "a.tmp", "B.bak", "c.txt", "noext", "Sub/d.TMP", "Sub/e.bik" })
             {
                 File.WriteAllText(Path.Combine(root, file), "1234567890");
             }
@@ -60,12 +60,14 @@ namespace Downloader.Tests
         }
 
         /// <summary>
-        /// Exact extensions and ? patterns are counted with the files and their size; Delete
-        /// removes exactly the files found and fills the bar.
+        /// Exact extensions, in any case, and ? patterns are counted with the files, as named, and
+        /// their size; Delete removes exactly the files found and fills the bar, and a file the
+        /// pattern does not match in its case stays.
         /// </summary>
         [Fact]
         public void FindsByExtensionAndPatternAndDeleteRemovesExactlyThose()
         {
+            File.WriteAllText(Path.Combine(root, "Sub", "E.BIK"), "1234567890");
             string deleted = null;
             int position = 0;
             string results = Search("*.tmp;*.b?k", true, true, dialog =>
@@ -75,11 +77,12 @@ namespace Downloader.Tests
                 position = Ui.Field<ProgressBarControl>(dialog, "delProgressBarControl").Position;
             });
             Assert.Contains(Path.Combine(root, "a.tmp") + "\r\n", results);
-            Assert.Contains(Path.Combine(root, "sub", "e.bik") + "\r\n", results);
+            Assert.Contains(Path.Combine(root, "Sub", "d.TMP") + "\r\n", results);
+            Assert.Contains(Path.Combine(root, "Sub", "e.bik") + "\r\n", results);
             Assert.Contains("* Found 2 *.tmp file(s).\r\n* Found 2 *.b?k file(s).\r\nSize: 40 B (40 bytes)\r\n", results);
             Assert.Contains("* Deleted 4 files.", deleted);
             Assert.Equal(1000000, position);
-            Assert.Equal(new[] { "c.txt", "noext" }, Array.ConvertAll(Directory.GetFiles(root, "*", SearchOption.AllDirectories), Path.GetFileName));
+            Assert.Equal(new[] { "c.txt", "noext", "E.BIK" }, Array.ConvertAll(Directory.GetFiles(root, "*", SearchOption.AllDirectories), Path.GetFileName));
         }
 
         /// <summary>
@@ -92,6 +95,29 @@ namespace Downloader.Tests
             Assert.Contains("* Found 6 *.* file(s).\r\nSize: 60 B (60 bytes)\r\n", Search("*.*", false, true));
             string results = Search("*.txt;", false, false);
             Assert.StartsWith("Searching...\r\nDone.\r\n\r\n* Found 1 *.txt file(s).\r\n* Found 1 * file(s).\r\nSearch Time: ", results);
+        }
+
+        [Fact]
+        public void DeletingMoreThan2147FilesFillsTheBarWithNoErrorBox()
+        {
+            string many = Path.Combine(root, "many");
+            Directory.CreateDirectory(many);
+            for (int i = 0; i < 2200; i++)
+            {
+                File.WriteAllText(Path.Combine(many, i + ".tmp"), "");
+            }
+            Settings.Default.SearchPath = many;
+            string deleted = null;
+            int position = 0;
+            Search("*.tmp", false, false, dialog =>
+            {
+                Ui.Click(dialog, "deleteButton");
+                deleted = Ui.Text(dialog, "resultsTextBox");
+                position = Ui.Field<ProgressBarControl>(dialog, "delProgressBarControl").Position;
+            });
+            Assert.Contains("* Deleted 2200 files.", deleted);
+            Assert.Equal(1000000, position);
+            Assert.Empty(Ui.Messages);
         }
 
         [Fact]
