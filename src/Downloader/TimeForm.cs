@@ -172,9 +172,9 @@ namespace Downloader
             // Time Zone
             int secs = (int)ModbusUtility.GetUInt32(eventArgs.ushortData[2], eventArgs.ushortData[3]);
             TimeSpan z = TimeSpan.FromSeconds(secs);
-            // Negative hours already carry their minus sign from D2, so only non-negative values
-            // get a "+"; -3600 s shows "-01:00" and 19800 s shows "+05:30".
-            timeZone = String.Format(secs < 0 ? "{0:D2}:{1:D2}" : "+{0:D2}:{1:D2}", z.Hours, z.Minutes);
+            // The sign comes from secs and the parts are shown without theirs; -12600 s shows
+            // "-03:30", -1800 s shows "-00:30" and 19800 s shows "+05:30".
+            timeZone = String.Format(secs < 0 ? "-{0:D2}:{1:D2}" : "+{0:D2}:{1:D2}", Math.Abs(z.Hours), Math.Abs(z.Minutes));
 
             // Daylight Saving Time
             TimeSpan d = TimeSpan.FromSeconds(eventArgs.ushortData[4]);

@@ -31,7 +31,14 @@ namespace Downloader.Tests
                     },
                     dialog => Math.Abs((long)(((uint)device.Registers[65110] << 16) | device.Registers[65111])
                             - (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds) < 5
-                        && Ui.Text(dialog, "utcTimeTextBox") == Seconds(device.Registers, 65110));
+                        && Ui.Text(dialog, "utcTimeTextBox") == Seconds(device.Registers, 65110),
+                    dialog =>
+                    {
+                        device.Registers[65112] = 0xFFFF;
+                        device.Registers[65113] = unchecked((ushort)-1800);
+                        return true;
+                    },
+                    dialog => Ui.Text(dialog, "timeZoneTextBox") == "-00:30");
             }
         }
 
