@@ -1165,7 +1165,7 @@ namespace Downloader
             outputsArray[0] = readIndex;
 
             if (mbApp.mbClient.TryWriteMultipleRegisters(slaveAddress, WriteLogRecordIndexAddress, outputsArray, timeout,
-                onWriteLogRecordIndex, _onExceptionLogRecords, _onTimeoutLogRecords))
+                onWriteLogRecordIndex, _onExceptionReadLogRecord, _onTimeoutReadLogRecord))
             {
                 readProgress = true;
             }
@@ -1243,7 +1243,7 @@ namespace Downloader
                 {
                     // The timer stays off while records are drained. Each reply starts the next
                     // request, and NextLogRecord turns the timer back on once readIndex catches
-                    // up.
+                    // up, as a failed index write or record read does.
                     periodicTimer.Enabled = false;
 
                     if (!closing)
@@ -1315,6 +1315,13 @@ namespace Downloader
             {
                 ExceptionLeds();
                 readProgress = false;
+
+                // The drain stops here with the timer off, so polling resumes. A later tick
+                // fetches this slot again.
+                if (!closing)
+                {
+                    periodicTimer.Enabled = true;
+                }
             } // end if
         }
         #endregion
@@ -1337,6 +1344,13 @@ namespace Downloader
             {
                 TimeoutLeds();
                 readProgress = false;
+
+                // The drain stops here with the timer off, so polling resumes. A later tick
+                // fetches this slot again.
+                if (!closing)
+                {
+                    periodicTimer.Enabled = true;
+                }
             } // end if
         }
 
@@ -1407,7 +1421,10 @@ namespace Downloader
                     // NextLogRecord increments this to maxLogRecords + 1, which is at least
                     // maxLogRecords (or wraps to 0), so readIndex becomes 0.
                     readIndex = maxLogRecords;  // This will cause the index to wrap around.
-                    NextLogRecord();
+                    if (!closing)
+                    {
+                        NextLogRecord();
+                    }
                 }
                 else
                 {
@@ -1468,7 +1485,10 @@ namespace Downloader
 
                     if (dataLength == 0)
                     {
-                        NextLogRecord();
+                        if (!closing)
+                        {
+                            NextLogRecord();
+                        }
                     }
                     else
                     {

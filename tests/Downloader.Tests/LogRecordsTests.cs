@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using Downloader.Properties;
@@ -91,6 +92,30 @@ namespace Downloader.Tests
                         return Log(dialog) == "";
                     });
                 File.Delete(saved);
+            }
+        }
+    
+        /// <summary>
+        /// A request of the record drain that times out does not end the polling: a later tick
+        /// fetches the records.
+        /// </summary>
+        [Fact]
+        public void ATimedOutRecordRequestLetsThePollingGoOn()
+        {
+            using (Device device = new Device())
+            {
+                bool late = true;
+                device.Simulator.DataStore.HoldingRegistersWritten += (sender, e) =>
+                {
+                    // The first record index write is answered after the timeout.
+                    if (late)
+                    {
+                        late = false;
+                        Thread.Sleep(1500);
+                    }
+                };
+                Ui.Steps<LogRecordsForm>("logRecordsButton", dialog => Ui.Text(dialog, "indexTextBox") == "3");
+                Assert.False(late);
             }
         }
     }
