@@ -196,7 +196,8 @@ namespace Downloader
                         worker.Start();
                     }
                     break;
-                // Any other error restarts the TCP worker and keeps the current noOfPings.
+                // Any other error restarts the worker of the link in use, serial or TCP, and keeps
+                // the current noOfPings.
                 default:
                     if ((connected && worker == null) || worker.IsAlive == false)
                     {
@@ -204,7 +205,7 @@ namespace Downloader
                         mbClient.ClearQueue();
                         OnDisconnectEvent(new EventArgs());
                         // Connection Worker Thread
-                        worker = new Thread(EthernetConnectionWorker);
+                        worker = Properties.Settings.Default.SerialEnable ? new Thread(SerialConnectionWorker) : new Thread(EthernetConnectionWorker);
                         worker.Start();
                     }
                     break;
@@ -267,13 +268,25 @@ namespace Downloader
                     // exit the worker
                     return;
                 }
-                // With pinging off, this connects on the first pass without a retry.
+                // With pinging off, this connects at once. A failed connect is logged and tried
+                // again a second later.
                 if (Properties.Settings.Default.UsePing == false)
                 {
                     // create the Modbus client and get out
-
-                    CreateModbusClient();
-                    break;
+                    try
+                    {
+                        CreateModbusClient();
+                        break;
+                    }
+                    catch (Exception e)
+                    {
+                        if (MyParentForm.log.isEnabled())
+                        {
+                            MyParentForm.log.SendMessage("ModbusClientApp", e.Message, false);
+                        }
+                    }
+                    Thread.Sleep(1000);
+                    continue;
                 }
                 // Ping the device
                 Ping pingSender = new Ping();
@@ -312,6 +325,10 @@ namespace Downloader
                     {
                         MyParentForm.log.SendMessage("ModbusClientApp", e.Message, false);
                     }
+                }
+                finally
+                {
+                    pingSender.Dispose();
                 }
                 // Pause for 1 second and try again
                 Thread.Sleep(1000);

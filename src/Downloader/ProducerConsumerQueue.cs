@@ -236,14 +236,25 @@ namespace Downloader
                     }
                     catch (Exception e)
                     {
+                        // A reply callback that threw skipped its own removal, so it is detached
+                        // here.
+                        _onGoodReplyEvent -= task.onGoodReply;
                         if (e is TimeoutException)
                         {
                             // Timeouts go only to the request's timeout callback. No modbusError
-                            // is raised, so the link stays up.
+                            // is raised, so the link stays up. A callback that throws is
+                            // reported as a modbusError, like a reply callback that throws.
                             _onTimeoutEvent += task.onTimeout;
-                            if (_onTimeoutEvent != null)
+                            try
                             {
-                                _onTimeoutEvent(this, new ModbusEventArgs(null, null));
+                                if (_onTimeoutEvent != null)
+                                {
+                                    _onTimeoutEvent(this, new ModbusEventArgs(null, null));
+                                }
+                            }
+                            catch (Exception callbackError)
+                            {
+                                OnModbusError(new ModbusErrorEventArgs(callbackError));
                             }
                             _onTimeoutEvent -= task.onTimeout;
                         }
@@ -255,9 +266,16 @@ namespace Downloader
                             error[0] = ((SlaveException)e).SlaveExceptionCode;
                             _onExceptionEvent += task.onException;
                             // exception event expects error[0] to be set to the ModbusException code
-                            if (_onExceptionEvent != null)
+                            try
                             {
-                                _onExceptionEvent(this, new ModbusEventArgs(null, error));
+                                if (_onExceptionEvent != null)
+                                {
+                                    _onExceptionEvent(this, new ModbusEventArgs(null, error));
+                                }
+                            }
+                            catch (Exception callbackError)
+                            {
+                                OnModbusError(new ModbusErrorEventArgs(callbackError));
                             }
                             _onExceptionEvent -= task.onException;
                         }

@@ -74,6 +74,17 @@ namespace Downloader.Tests
             settings.SerialTimeoutIndex = 0;
         }
 
+        /// <summary>
+        /// Pulls the serial cable: the simulator stops and socat ends with both pseudo-terminals.
+        /// </summary>
+        public void StopSerial()
+        {
+            Simulator.Stop();
+            Process.Start("kill", socat.Id.ToString()).WaitForExit();
+            socat.WaitForExit();
+            socat = null;
+        }
+
         public void Dispose()
         {
             Simulator.Stop();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net.Sockets;
 using System.Threading;
+using Downloader.Properties;
 using Modbus.Device;
 using Xunit;
 
@@ -10,6 +11,18 @@ namespace Downloader.Tests
 {
     public class ModbusTests
     {
+        /// <summary>
+        /// Opens a link as the dialogs do; its connect and close events set the two handles.
+        /// </summary>
+        private static ModbusClientApp Connect(EventWaitHandle connected, EventWaitHandle closed)
+        {
+            ModbusClientApp app = new ModbusClientApp(new MainForm());
+            app._onConnectEvent += (sender, e) => connected.Set();
+            app._onCloseEvent += (sender, e) => closed.Set();
+            app.Connect();
+            return app;
+        }
+
         /// <summary>
         /// Every public call of ModbusClient, made on the link ModbusClientApp opens as the dialogs
         /// do, returns the device's data through its good reply callback.
@@ -30,10 +43,7 @@ namespace Downloader.Tests
                 ModbusEventHandler reply = (sender, e) => replies.Add(e);
                 Ui.Run(() =>
                 {
-                    ModbusClientApp app = new ModbusClientApp(new MainForm());
-                    app._onConnectEvent += (sender, e) => connected.Set();
-                    app._onCloseEvent += (sender, e) => closed.Set();
-                    app.Connect();
+                    ModbusClientApp app = Connect(connected, closed);
                     Assert.True(connected.WaitOne(10000), "No connection.");
                     ModbusClient client = app.mbClient;
                     client.TryReadCoils(1, 10, 3, 300, reply, null, null);
@@ -134,6 +144,32 @@ namespace Downloader.Tests
             }
         }
 
+        /// <summary>
+        /// A reply, timeout or exception callback that throws is called for its own request only,
+        /// and the worker goes on with the next requests.
+        /// </summary>
+        [Fact]
+        public void ACallbackThatThrowsIsDetachedAndTheWorkerGoesOn()
+        {
+            using (Device device = new Device())
+            {
+                ProducerConsumerQueue queue = Queue(device);
+                int calls = 0;
+                ManualResetEvent done = new ManualResetEvent(false);
+                ModbusEventHandler throwing = (sender, e) => { calls++; throw new InvalidOperationException("The callback failed."); };
+                ModbusEventHandler other = (sender, e) => { };
+                queue.EnqueRequest(Read(1, 65000, 1, throwing, null, null));
+                queue.EnqueRequest(Read(7, 65000, 1, null, null, throwing));
+                queue.EnqueRequest(Read(1, 65530, 10, null, throwing, null));
+                queue.EnqueRequest(Read(7, 65000, 1, null, null, other));
+                queue.EnqueRequest(Read(1, 65530, 10, null, other, null));
+                queue.EnqueRequest(Read(1, 65000, 1, (sender, e) => done.Set(), null, null));
+                Assert.True(done.WaitOne(10000), "The worker stopped.");
+                queue.Close();
+                Assert.Equal(3, calls);
+            }
+        }
+
         [Fact]
         public void ALostLinkRaisesModbusError()
         {
@@ -149,6 +185,69 @@ namespace Downloader.Tests
                 queue.Close();
                 Assert.IsType<IOException>(error);
                 Assert.Equal("Read resulted in 0 bytes returned.", error.Message);
+            }
+        }
+
+        /// <summary>
+        /// With Use Ping off, a device that refuses the connection is tried again until it
+        /// listens.
+        /// </summary>
+        [Fact]
+        public void WithPingOffARefusedConnectIsTriedAgain()
+        {
+            using (Device device = new Device())
+            {
+                int port = device.Simulator.Port;
+                device.Simulator.Stop();
+                Settings.Default.UsePing = false;
+                ManualResetEvent connected = new ManualResetEvent(false);
+                ManualResetEvent closed = new ManualResetEvent(false);
+                Ui.Run(() =>
+                {
+                    ModbusClientApp app = Connect(connected, closed);
+                    Thread.Sleep(1500);
+                    device.Simulator.Start(port);
+                    Assert.True(connected.WaitOne(10000), "No connection once the device listened.");
+                    app.Close();
+                    Assert.True(closed.WaitOne(10000), "The link did not close.");
+                });
+            }
+        }
+
+        /// <summary>
+        /// A serial link that fails is opened again by the serial worker, which finds the port,
+        /// not by the TCP one, which pings first and so needs the device's IP address to answer.
+        /// </summary>
+        [Fact]
+        public void ALostSerialLinkIsOpenedAgainOnTheSerialPort()
+        {
+            using (Device device = new Device())
+            {
+                device.UseSerial();
+                Settings.Default.LogFile = true;
+                string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Downloader.log");
+                long logged = 0;
+                AutoResetEvent connected = new AutoResetEvent(false);
+                ManualResetEvent replied = new ManualResetEvent(false);
+                ManualResetEvent closed = new ManualResetEvent(false);
+                Ui.Run(() =>
+                {
+                    ModbusClientApp app = Connect(connected, closed);
+                    Assert.True(connected.WaitOne(10000), "No serial link.");
+                    logged = new FileInfo(log).Length;
+                    device.StopSerial();
+                    app.mbClient.TryReadHoldingRegisters(1, 65000, 1, 300, null, null, null);
+                    Thread.Sleep(1500);
+                    device.UseSerial();
+                    Assert.True(connected.WaitOne(15000), "The serial link was not opened again.");
+                    app.mbClient.TryReadHoldingRegisters(1, 65000, 1, 300, (sender, e) => replied.Set(), null, null);
+                    Assert.True(replied.WaitOne(5000), "No reply on the new serial link.");
+                    app.Close();
+                    Assert.True(closed.WaitOne(10000), "The link did not close.");
+                });
+                string after = File.ReadAllText(log).Substring((int)logged);
+                Assert.Contains("ModbusClientApp: COMM Port Found!", after);
+                Assert.DoesNotContain("Ping", after);
             }
         }
     }
