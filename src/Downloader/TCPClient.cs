@@ -150,19 +150,21 @@ namespace Downloader
 				{ 	
 					if(_log.isEnabled())
 						_log.SendMessage("edTCPClient", "Disconnect Socket Exception: " + e.Message, false);
+					// A failed BeginDisconnect closes the client and reports Error, so Connect
+					// can start again.
+					client.Close();
 					errorCode = e.ErrorCode;
 					message = e.Message;
-					// A failed BeginDisconnect leaves the state at Disconnecting. Since it was
-					// already Disconnecting, no event is raised for the error.
-					ConnectionState = ConnectionStatus.Disconnecting;
+					ConnectionState = ConnectionStatus.Error;
 				}
 				catch(Exception e)
 				{
 					if(_log.isEnabled())
 						_log.SendMessage("edTCPClient", "Disconnect Exception: " + e.Message, false);
+					client.Close();
 					errorCode = 0;
 					message = e.Message;
-					ConnectionState = ConnectionStatus.Disconnecting;
+					ConnectionState = ConnectionStatus.Error;
 				}
 			}
 		}
@@ -214,19 +216,20 @@ namespace Downloader
 				client.EndConnect(ar);
 				NetworkStream tcpStream = client.GetStream();
 
-				// A read is started before the state becomes Connected, so data or a closed
-				// connection can be reported before the Connected event.
-				StateObject state = new StateObject(client, client.ReceiveBufferSize);
-				tcpStream.BeginRead(state.buffer, 0, state.buffer.Length, new AsyncCallback(ReadCallback), state);
-
 				errorCode = 0;
 				message = String.Empty;
 				ConnectionState = ConnectionStatus.Connected;
+
+				// The state is Connected before the first read starts, so data or a closed
+				// connection is reported after the Connected event.
+				StateObject state = new StateObject(client, client.ReceiveBufferSize);
+				tcpStream.BeginRead(state.buffer, 0, state.buffer.Length, new AsyncCallback(ReadCallback), state);
 			}
 			catch (SocketException e)
 			{
 				if(_log.isEnabled())
 					_log.SendMessage("edTCPClient", "Connect Callback Socket Exception: " + e.Message, false);
+				((TcpClient)ar.AsyncState).Close();
 				errorCode = e.ErrorCode;
 				message = e.Message;
 				ConnectionState = ConnectionStatus.DisconnectedByHost;
@@ -235,6 +238,7 @@ namespace Downloader
 			{
 				if(_log.isEnabled())
 					_log.SendMessage("edTCPClient", "Connect Callback Exception: " + e.Message, false);
+				((TcpClient)ar.AsyncState).Close();
 				errorCode = 0;
 				message = e.Message;
 				ConnectionState = ConnectionStatus.DisconnectedByHost;
@@ -290,14 +294,19 @@ namespace Downloader
 					if(_log.isEnabled())
 						_log.SendMessage("edTCPClient", "Read Callback Bytes Read = " + numBytes.ToString(), false);
 
-					if(ConnectionState != ConnectionStatus.Disconnecting)
-						Disconnect(state.client);
+					// The host closed the connection. A close of our own is already Disconnecting.
+					if(ConnectionState == ConnectionStatus.Connected)
+					{
+						state.client.Close();
+						ConnectionState = ConnectionStatus.DisconnectedByHost;
+					}
 				}
 			}
 			catch(System.IO.IOException IOe)
 			{
 				if(_log.isEnabled())
 					_log.SendMessage("edTCPClient", "Read Callback IOException: " + IOe.Message, false);
+				((StateObject)ar.AsyncState).client.Close();
 				errorCode = 0;
 				message = IOe.Message;
 				ConnectionState = ConnectionStatus.Error;
@@ -306,6 +315,11 @@ namespace Downloader
 			{
 				if(_log.isEnabled())
 					_log.SendMessage("edTCPClient", "Read Callback Exception: " + e.Message, false);
+				// A handler that threw, or a stream closed under the read, ends the read loop.
+				((StateObject)ar.AsyncState).client.Close();
+				errorCode = 0;
+				message = e.Message;
+				ConnectionState = ConnectionStatus.Error;
 			}
 		}
 
@@ -376,9 +390,11 @@ namespace Downloader
 			}
 			catch(System.IO.IOException IOe)
 			{
-				String message = IOe.Message;
 				if(_log.isEnabled())
 					_log.SendMessage("edTCPClient", "Callback Send Complete IO Exception: " + IOe.Message, false);
+				errorCode = 0;
+				message = IOe.Message;
+				ConnectionState = ConnectionStatus.Error;
 			}
 			catch (Exception e)
 			{

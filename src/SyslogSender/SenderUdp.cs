@@ -25,7 +25,11 @@ namespace SyslogSender
 
         ~SenderUdp()
         {
-            client.Close();
+            // A constructor that threw leaves no client to close.
+            if (client != null)
+            {
+                client.Close();
+            }
         }
 
         internal override void SendMessage(byte[] data)

@@ -55,7 +55,7 @@ namespace SyslogSender
             System.Threading.Thread.CurrentThread.CurrentCulture = ci;
 
             //Host
-            string hostStr = Dns.GetHostEntry(Environment.UserDomainName).HostName;
+            string hostStr = Dns.GetHostEntry(Dns.GetHostName()).HostName;
 
             // The host name comes from a DNS lookup on every message. If the lookup fails, the
             // exception ends up in SendMessage's catch.
@@ -121,7 +121,7 @@ namespace SyslogSender
                 string timeStr = new DateTimeOffset(DateTime.Now, TimeZoneInfo.Local.GetUtcOffset(DateTime.Now)).ToString("yyyy-MM-ddTHH:mm:ss.ffffffzzz");
 
                 //Host
-                string hostStr = Dns.GetHostEntry(Environment.UserDomainName).HostName;
+                string hostStr = Dns.GetHostEntry(Dns.GetHostName()).HostName;
 
                 //APP-NAME
                 string appNameStr = (!String.IsNullOrWhiteSpace(this.AppName)) ? this.AppName : NILVALUE;

@@ -98,6 +98,41 @@ namespace Downloader.Tests
             Assert.Equal("Connecting, DisconnectedByHost", string.Join(", ", states.ConvertAll(e => e.state)));
         }
 
+        /// <summary>
+        /// The server closing the connection is reported as DisconnectedByHost, and a data
+        /// handler that throws as Error.
+        /// </summary>
+        [Fact]
+        public void TcpClientReportsTheHostClosingAndAFailedHandler()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            List<ConnectionStatusChangedEventArgs> states = new List<ConnectionStatusChangedEventArgs>();
+            AutoResetEvent changed = new AutoResetEvent(false);
+            AsynchronousTCPClient client = Client(states, changed);
+            client.ConnectToServer("127.0.0.1", port);
+            using (TcpClient peer = listener.AcceptTcpClient())
+            {
+                WaitFor(states, changed, ConnectionStatus.Connected);
+            }
+            WaitFor(states, changed, ConnectionStatus.DisconnectedByHost);
+            Assert.Equal("Connecting, Connected, DisconnectedByHost", string.Join(", ", states.ConvertAll(e => e.state)));
+
+            states.Clear();
+            client = Client(states, changed);
+            client.dataReceivedEvent += (sender, e) => { throw new InvalidOperationException("The handler failed."); };
+            client.ConnectToServer("127.0.0.1", port);
+            using (TcpClient peer = listener.AcceptTcpClient())
+            {
+                WaitFor(states, changed, ConnectionStatus.Connected);
+                peer.GetStream().Write(new byte[] { 1 }, 0, 1);
+                WaitFor(states, changed, ConnectionStatus.Error);
+            }
+            listener.Stop();
+            Assert.Equal("The handler failed.", states[2].message);
+        }
+
         [Fact]
         public void SysLogSenderSendsItsLineToPort514()
         {
@@ -107,7 +142,43 @@ namespace Downloader.Tests
                 Sender.Send("127.0.0.1", "hello there");
                 IPEndPoint from = null;
                 Assert.Matches(@"^Warning: \d\d-\d\d-\d\d \d\d:\d\d:\d\d\.\d{3} " + Dns.GetHostName() + " hello there$", Encoding.ASCII.GetString(server.Receive(ref from)));
+
+                // Threads sending at once each use a client of their own.
+                Exception error = null;
+                List<Thread> threads = new List<Thread>();
+                for (int i = 0; i < 4; i++)
+                {
+                    threads.Add(new Thread(() =>
+                    {
+                        try
+                        {
+                            for (int n = 0; n < 200; n++)
+                            {
+                                Sender.Send("127.0.0.1", "at once");
+                            }
+                        }
+                        catch (Exception e)
+                        {
+                            error = e;
+                        }
+                    }));
+                }
+                threads.ForEach(thread => thread.Start());
+                threads.ForEach(thread => thread.Join());
+                Assert.Null(error);
             }
+        }
+
+        /// <summary>
+        /// A syslog sender whose client could not be made fails in its constructor, and its
+        /// finalizer then runs without a client.
+        /// </summary>
+        [Fact]
+        public void ASyslogSenderWithoutAClientIsFinalized()
+        {
+            Assert.Throws<ArgumentNullException>(() => new SyslogSender.SenderUdp(null, new IPEndPoint(IPAddress.Loopback, 514)));
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
         }
     }
 }

@@ -52,9 +52,9 @@ namespace Utils.SysLogSender
 		{
 			if(ipAddress == null || ipAddress.Length < 5)
 				ipAddress = Dns.GetHostEntry(Dns.GetHostName()).AddressList[0].ToString();
-			// The shared static field is overwritten on every call, so concurrent calls from
-			// different threads can close each other's client.
-			udp = new UdpClient(ipAddress, 514);
+			// Each call has a client of its own, so concurrent calls from different threads do
+			// not close each other's client.
+			UdpClient udp = new UdpClient(ipAddress, 514);
 			byte[] sendbytes;
 
 			// The line reads "Warning: 24-05-01 13:02:03.456 HOST body". The priority is sent as
@@ -67,8 +67,14 @@ namespace Utils.SysLogSender
 
 			// ASCII encoding turns any non-ASCII character in the body or host name into '?'.
 			sendbytes=ascii.GetBytes(String.Concat(strings));
-			udp.Send(sendbytes, sendbytes.Length);
-			udp.Close();
+			try
+			{
+				udp.Send(sendbytes, sendbytes.Length);
+			}
+			finally
+			{
+				udp.Close();
+			}
 			udp = null;
 		}
 	}
