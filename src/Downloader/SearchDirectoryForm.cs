@@ -314,7 +314,9 @@ namespace Downloader
                 this.directoryTextBox.Text = folder;
                 this.directoryTextBox.Refresh();
 
-                string[] files = null;
+                // A folder that cannot be listed counts as empty, so its subfolders are still
+                // processed.
+                string[] files = new string[0];
                 try
                 {
                     files = Directory.GetFiles(folder);
@@ -332,7 +334,7 @@ namespace Downloader
                         MyParentForm.log.SendMessage("SearchDirectory", filename, false);
                     }
                 }
-                string[] subDirectories = null;
+                string[] subDirectories = new string[0];
                 try
                 {
                     subDirectories = Directory.GetDirectories(folder);

@@ -238,6 +238,8 @@ namespace Downloader
             fileCheckBox.Checked = Downloader.Properties.Settings.Default.LogFile;
 
             syslogCheckBox.Checked = Downloader.Properties.Settings.Default.LogSyslog;
+            // The server and format controls follow the loaded state, as they do on a click.
+            syslogCheckBox_Click(sender, e);
             
             if (Downloader.Properties.Settings.Default.SyslogServer.Count > 0)
             {
