@@ -806,8 +806,8 @@ namespace Downloader
             {
                 regValue = usRegisters[offset + regsIndex];
 
-                firstByte = (int)(regValue >> 8);       // high byte of mb register
-                secondByte = (int)(regValue & 0x00FF);  // low byte of mb register
+                firstByte = regValue >> 8;       // high byte of mb register
+                secondByte = regValue & 0x00FF;  // low byte of mb register
 
                 byteArray[(regsIndex * 2) + 0] = (byte)firstByte;
                 // arrayLength counts the bytes still to fill, so an odd length does not write one
@@ -1442,8 +1442,7 @@ namespace Downloader
                     timeString = String.Format(formatString, timeMatch.Minutes, timeMatch.Seconds, timeMatch.Milliseconds);
                     if (prevRecordTime != TimeSpan.Zero)
                     {
-                        TimeSpan deltaTime = timeMatch;
-                        deltaTime = deltaTime.Subtract(prevRecordTime);
+                        TimeSpan deltaTime = timeMatch.Subtract(prevRecordTime);
                         // The delta drops whole hours in the same way.
                         timeString += String.Format(" +{0:D2}:{1:D2}.{2:D3}", deltaTime.Minutes, deltaTime.Seconds, deltaTime.Milliseconds);
                     }
@@ -1495,7 +1494,7 @@ namespace Downloader
                         byte[] rxData;
 
                         // The first read carries at most 242 data bytes, taken from word 4 onward.
-                        dataLenData = (dataLength >= ReadLogRecord1Length ? (ushort)ReadLogRecord1Length : (ushort)dataLength);
+                        dataLenData = (dataLength >= ReadLogRecord1Length ? ReadLogRecord1Length : dataLength);
                         rxData = GetByteArrayFromRegisters(eventArgs.ushortData, 4, dataLenData);
                         logRecordsRichTextBox.SelectionStart = logRecordsRichTextBox.TextLength;
                         logRecordsRichTextBox.SelectionLength = 0;

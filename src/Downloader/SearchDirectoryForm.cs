@@ -266,9 +266,7 @@ namespace Downloader
                         }
                         else
                         {
-                            string temp = ext;
-
-                            int count = files_.Where(file => Path.GetExtension(file).ToLower() == temp).Count();            
+                            int count = files_.Where(file => Path.GetExtension(file).ToLower() == ext).Count();            
                             
                             if (found.ContainsKey(ext))
                             {

@@ -398,7 +398,6 @@ namespace Downloader
 			}
 			catch (Exception e)
 			{
-				String message = e.Message;
 				if(_log.isEnabled())
 					_log.SendMessage("edTCPClient", "Callback Send Complete Exception: " + e.Message, false);
 			}

@@ -350,7 +350,7 @@ namespace Downloader
             // Four registers from 65125: zone seconds (two), DST enabled flag and a two-letter
             // region tag. Failures reuse the UTC write handlers and show the generic message
             // boxes.
-            mbApp.mbClient.TryReadHoldingRegisters((byte)slaveAddress, 65125, 4, timeout, onReadTimeSettings, _onExceptionWriteUtcTime, _onTimeoutWriteUtcTime);
+            mbApp.mbClient.TryReadHoldingRegisters(slaveAddress, 65125, 4, timeout, onReadTimeSettings, _onExceptionWriteUtcTime, _onTimeoutWriteUtcTime);
         }
         private void onReadTimeSettings(object sender, ModbusEventArgs eventArgs)
         {
@@ -416,13 +416,13 @@ namespace Downloader
             if (begin != -1) 
                 tag = Encoding.ASCII.GetBytes(regionComboBox.Text.Substring(begin + 1, 2));
             // The first character goes to the high byte, matching the read in onReadTimeSettings.
-            data[3] = (ushort)((ushort)((ushort)tag[0] << 8) + (ushort)((ushort)(tag[1] & 0xFF)));
+            data[3] = (ushort)((tag[0] << 8) + (tag[1] & 0xFF));
 
             mbApp.mbClient.TryWriteMultipleRegisters(slaveAddress, 65125, data, timeout, null, _onExceptionWriteUtcTime, _onTimeoutWriteUtcTime);
         }
         private void internetTimeGetButton_Click(object sender, EventArgs e)
         {
-            mbApp.mbClient.TryReadHoldingRegisters((byte)slaveAddress, 64900, 68, timeout, onReadSNTPSettings, _onExceptionWriteUtcTime, _onTimeoutWriteUtcTime);
+            mbApp.mbClient.TryReadHoldingRegisters(slaveAddress, 64900, 68, timeout, onReadSNTPSettings, _onExceptionWriteUtcTime, _onTimeoutWriteUtcTime);
         }
         /// <summary>
         /// length counts characters, two per register, high byte first; it must be even, and
@@ -505,17 +505,17 @@ namespace Downloader
             data[66] = (ushort)(useSynchronizationModuleCheckBox.Checked?1:0);
             data[67] = (ushort)(SynchronizeWithAnInternetTimeServerCheckBox.Checked ? 1 : 0);
 
-            mbApp.mbClient.TryWriteMultipleRegisters((byte)slaveAddress, 64900, data, timeout, null, _onExceptionWriteUtcTime, _onTimeoutWriteUtcTime);
+            mbApp.mbClient.TryWriteMultipleRegisters(slaveAddress, 64900, data, timeout, null, _onExceptionWriteUtcTime, _onTimeoutWriteUtcTime);
 
             // Send reinit command
-            mbApp.mbClient.TryWriteSingleRegister((byte)slaveAddress, 64999, 0, timeout, null, _onExceptionWriteUtcTime, _onTimeoutWriteUtcTime);
+            mbApp.mbClient.TryWriteSingleRegister(slaveAddress, 64999, 0, timeout, null, _onExceptionWriteUtcTime, _onTimeoutWriteUtcTime);
         }
 
         private void ReadSNTPStatus()
         {
             // 22 registers from 64968: active and synchronising flags, RTC time (2-3), server time
             // (4-5) and a 32-character server name (6-21).
-            if (mbApp.mbClient.TryReadHoldingRegisters((byte)slaveAddress, 64968, 22, timeout, onReadSNTPStatus, _onExceptionReadSNTPStatus, _onTimeoutReadSNTPStatus))
+            if (mbApp.mbClient.TryReadHoldingRegisters(slaveAddress, 64968, 22, timeout, onReadSNTPStatus, _onExceptionReadSNTPStatus, _onTimeoutReadSNTPStatus))
                 readSNTPProgress = true;
         }
         private void onReadSNTPStatus(object sender, ModbusEventArgs eventArgs)
@@ -535,7 +535,7 @@ namespace Downloader
 
             // SNTP Data
             uint cur = ModbusUtility.GetUInt32(eventArgs.ushortData[2], eventArgs.ushortData[3]);
-            rtcTimeTextBox.Text = startDate.AddSeconds(cur).ToString("G", System.Threading.Thread.CurrentThread.CurrentUICulture);;
+            rtcTimeTextBox.Text = startDate.AddSeconds(cur).ToString("G", System.Threading.Thread.CurrentThread.CurrentUICulture);
 
             uint srv = ModbusUtility.GetUInt32(eventArgs.ushortData[4], eventArgs.ushortData[5]);
             serverTimeTextBox.Text = startDate.AddSeconds(srv).ToString("G", System.Threading.Thread.CurrentThread.CurrentUICulture);
@@ -638,7 +638,7 @@ namespace Downloader
             ushort s;
             // The button's label decides the value: 1 to start, 0 to stop.
             s = (ushort)((startStopButton.Text == FormStrings.strStart) ? 1 : 0);
-            if (mbApp.mbClient.TryWriteSingleRegister((byte)slaveAddress, 64990, s, timeout, null, _onExceptionSNTPStartStop, _onTimeoutSNTPStartStop))
+            if (mbApp.mbClient.TryWriteSingleRegister(slaveAddress, 64990, s, timeout, null, _onExceptionSNTPStartStop, _onTimeoutSNTPStartStop))
             {
                 // Disabled only if the write was queued; the failure handlers re-enable it, and on
                 // success onReadSNTPStatus sets it again.
@@ -648,7 +648,7 @@ namespace Downloader
 
         private void updateNowButton_Click(object sender, EventArgs e)
         {
-            mbApp.mbClient.TryWriteSingleRegister((byte)slaveAddress, 64991, 1, timeout, null, _onExceptionWriteUtcTime, _onTimeoutWriteUtcTime);
+            mbApp.mbClient.TryWriteSingleRegister(slaveAddress, 64991, 1, timeout, null, _onExceptionWriteUtcTime, _onTimeoutWriteUtcTime);
         }
 
         /// <summary>

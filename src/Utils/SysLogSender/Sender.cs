@@ -14,7 +14,6 @@ namespace Utils.SysLogSender
 	/// </summary>
 	public class Sender
 	{
-		private static UdpClient udp;
 		private static string machine = Dns.GetHostName() + " ";
 		private static string sysLogIpAddress;
 		private static System.Text.ASCIIEncoding ascii = new System.Text.ASCIIEncoding();
@@ -75,7 +74,6 @@ namespace Utils.SysLogSender
 			{
 				udp.Close();
 			}
-			udp = null;
 		}
 	}
 }
