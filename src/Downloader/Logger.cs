@@ -21,13 +21,13 @@ namespace Downloader
 
             if (Properties.Settings.Default.LogSyslog)
             {
-                string SS = Properties.Settings.Default.SyslogServer[Properties.Settings.Default.SyslogServerIndex];
+                string syslogServer = Properties.Settings.Default.SyslogServer[Properties.Settings.Default.SyslogServerIndex];
                 IPAddress addr;
                 try
                 {
                     // A literal IP address is used as is; any other text falls through to a DNS
                     // lookup. A null server name maps to IPAddress.None.
-                    addr = IPAddress.Parse(SS);
+                    addr = IPAddress.Parse(syslogServer);
                 }
                 catch (ArgumentNullException) { addr = IPAddress.None; }
                 catch (FormatException)
@@ -36,7 +36,7 @@ namespace Downloader
                     {
                         // Only the first resolved address is used. A failed lookup, or one with no
                         // addresses, also becomes IPAddress.None and leads to the warning.
-                        addr = Dns.GetHostEntry(SS).AddressList[0];
+                        addr = Dns.GetHostEntry(syslogServer).AddressList[0];
                     }
                     catch (Exception) { addr = IPAddress.None; }
                 }

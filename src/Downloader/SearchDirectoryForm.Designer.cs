@@ -33,8 +33,8 @@ namespace Downloader
             this.pathTextBox = new System.Windows.Forms.TextBox();
             this.directoryTextBox = new System.Windows.Forms.TextBox();
             this.resultsTextBox = new System.Windows.Forms.TextBox();
-            this.label1 = new System.Windows.Forms.Label();
-            this.label2 = new System.Windows.Forms.Label();
+            this.pathLabel = new System.Windows.Forms.Label();
+            this.directoryLabel = new System.Windows.Forms.Label();
             this.browseButton = new System.Windows.Forms.Button();
             this.deleteButton = new System.Windows.Forms.Button();
             this.delProgressBarControl = new DevExpress.XtraEditors.ProgressBarControl();
@@ -90,23 +90,23 @@ namespace Downloader
             this.resultsTextBox.Size = new System.Drawing.Size(437, 345);
             this.resultsTextBox.TabIndex = 3;
             // 
-            // label1
+            // pathLabel
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(12, 9);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(106, 13);
-            this.label1.TabIndex = 4;
-            this.label1.Text = "Enter path to search:";
+            this.pathLabel.AutoSize = true;
+            this.pathLabel.Location = new System.Drawing.Point(12, 9);
+            this.pathLabel.Name = "pathLabel";
+            this.pathLabel.Size = new System.Drawing.Size(106, 13);
+            this.pathLabel.TabIndex = 4;
+            this.pathLabel.Text = "Enter path to search:";
             // 
-            // label2
+            // directoryLabel
             // 
-            this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(12, 85);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(52, 13);
-            this.label2.TabIndex = 5;
-            this.label2.Text = "Directory:";
+            this.directoryLabel.AutoSize = true;
+            this.directoryLabel.Location = new System.Drawing.Point(12, 85);
+            this.directoryLabel.Name = "directoryLabel";
+            this.directoryLabel.Size = new System.Drawing.Size(52, 13);
+            this.directoryLabel.TabIndex = 5;
+            this.directoryLabel.Text = "Directory:";
             // 
             // browseButton
             // 
@@ -222,8 +222,8 @@ namespace Downloader
             this.Controls.Add(this.delProgressBarControl);
             this.Controls.Add(this.deleteButton);
             this.Controls.Add(this.browseButton);
-            this.Controls.Add(this.label2);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.directoryLabel);
+            this.Controls.Add(this.pathLabel);
             this.Controls.Add(this.resultsTextBox);
             this.Controls.Add(this.directoryTextBox);
             this.Controls.Add(this.pathTextBox);
@@ -249,8 +249,8 @@ namespace Downloader
         private System.Windows.Forms.TextBox pathTextBox;
         private System.Windows.Forms.TextBox directoryTextBox;
         private System.Windows.Forms.TextBox resultsTextBox;
-        private System.Windows.Forms.Label label1;
-        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Label pathLabel;
+        private System.Windows.Forms.Label directoryLabel;
         private System.Windows.Forms.Button browseButton;
         private System.Windows.Forms.Button deleteButton;
         private DevExpress.XtraEditors.ProgressBarControl delProgressBarControl;

@@ -225,11 +225,11 @@ namespace Downloader
                 }
                 else
                 {
-                    string[] files_ = Directory.GetFiles(folder);
+                    string[] folderFiles = Directory.GetFiles(folder);
                     // Keeps only the extensions that are both present in this folder and
                     // requested. Comparison is case-insensitive because both sides are lowercase.
-                    var extensions = files_.Select(file => Path.GetExtension(file).ToLower()).Intersect(this.delExtensions);
-                    IEnumerable<string> filesToDel = files_.Where(file => extensions.Contains(Path.GetExtension(file).ToLower()));
+                    var extensions = folderFiles.Select(file => Path.GetExtension(file).ToLower()).Intersect(this.delExtensions);
+                    IEnumerable<string> filesToDel = folderFiles.Where(file => extensions.Contains(Path.GetExtension(file).ToLower()));
                     this.delFiles = this.delFiles.Concat(filesToDel);
 
                     foreach (string ext in this.delExtensions)
@@ -266,7 +266,7 @@ namespace Downloader
                         }
                         else
                         {
-                            int count = files_.Where(file => Path.GetExtension(file).ToLower() == ext).Count();            
+                            int count = folderFiles.Where(file => Path.GetExtension(file).ToLower() == ext).Count();            
                             
                             if (found.ContainsKey(ext))
                             {

@@ -69,15 +69,15 @@ namespace Downloader
             this.serverTimeLabel = new System.Windows.Forms.Label();
             this.rtcTimeLabel = new System.Windows.Forms.Label();
             this.rtcTimeTextBox = new System.Windows.Forms.TextBox();
-            this.internetTimeSettingsgroupBox = new System.Windows.Forms.GroupBox();
+            this.internetTimeSettingsGroupBox = new System.Windows.Forms.GroupBox();
             this.internetTimeSetButton = new System.Windows.Forms.Button();
             this.internetTimeGetButton = new System.Windows.Forms.Button();
             this.periodDimLabel = new System.Windows.Forms.Label();
-            this.SynchronizeWithAnInternetTimeServerCheckBox = new System.Windows.Forms.CheckBox();
+            this.synchronizeWithAnInternetTimeServerCheckBox = new System.Windows.Forms.CheckBox();
             this.useSynchronizationModuleCheckBox = new System.Windows.Forms.CheckBox();
             this.periodLabel = new System.Windows.Forms.Label();
             this.periodTextBox = new System.Windows.Forms.TextBox();
-            this.sever4Label = new System.Windows.Forms.Label();
+            this.server4Label = new System.Windows.Forms.Label();
             this.server3Label = new System.Windows.Forms.Label();
             this.server2Label = new System.Windows.Forms.Label();
             this.server4TextBox = new System.Windows.Forms.TextBox();
@@ -94,7 +94,7 @@ namespace Downloader
             ((System.ComponentModel.ISupportInitialize)(this.hourSpinEdit.Properties)).BeginInit();
             this.internetTimeGroupBox.SuspendLayout();
             this.internetTimeStatusGroupBox.SuspendLayout();
-            this.internetTimeSettingsgroupBox.SuspendLayout();
+            this.internetTimeSettingsGroupBox.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.errorProvider)).BeginInit();
             this.SuspendLayout();
             // 
@@ -458,7 +458,7 @@ namespace Downloader
             // internetTimeGroupBox
             // 
             this.internetTimeGroupBox.Controls.Add(this.internetTimeStatusGroupBox);
-            this.internetTimeGroupBox.Controls.Add(this.internetTimeSettingsgroupBox);
+            this.internetTimeGroupBox.Controls.Add(this.internetTimeSettingsGroupBox);
             this.internetTimeGroupBox.ForeColor = System.Drawing.SystemColors.ControlText;
             resources.ApplyResources(this.internetTimeGroupBox, "internetTimeGroupBox");
             this.internetTimeGroupBox.Name = "internetTimeGroupBox";
@@ -582,27 +582,27 @@ namespace Downloader
             this.rtcTimeTextBox.ReadOnly = true;
             this.rtcTimeTextBox.TabStop = false;
             // 
-            // internetTimeSettingsgroupBox
+            // internetTimeSettingsGroupBox
             // 
-            this.internetTimeSettingsgroupBox.Controls.Add(this.internetTimeSetButton);
-            this.internetTimeSettingsgroupBox.Controls.Add(this.internetTimeGetButton);
-            this.internetTimeSettingsgroupBox.Controls.Add(this.periodDimLabel);
-            this.internetTimeSettingsgroupBox.Controls.Add(this.SynchronizeWithAnInternetTimeServerCheckBox);
-            this.internetTimeSettingsgroupBox.Controls.Add(this.useSynchronizationModuleCheckBox);
-            this.internetTimeSettingsgroupBox.Controls.Add(this.periodLabel);
-            this.internetTimeSettingsgroupBox.Controls.Add(this.periodTextBox);
-            this.internetTimeSettingsgroupBox.Controls.Add(this.sever4Label);
-            this.internetTimeSettingsgroupBox.Controls.Add(this.server3Label);
-            this.internetTimeSettingsgroupBox.Controls.Add(this.server2Label);
-            this.internetTimeSettingsgroupBox.Controls.Add(this.server4TextBox);
-            this.internetTimeSettingsgroupBox.Controls.Add(this.server3TextBox);
-            this.internetTimeSettingsgroupBox.Controls.Add(this.server2TextBox);
-            this.internetTimeSettingsgroupBox.Controls.Add(this.server1TextBox);
-            this.internetTimeSettingsgroupBox.Controls.Add(this.server1Label);
-            this.internetTimeSettingsgroupBox.ForeColor = System.Drawing.SystemColors.ControlText;
-            resources.ApplyResources(this.internetTimeSettingsgroupBox, "internetTimeSettingsgroupBox");
-            this.internetTimeSettingsgroupBox.Name = "internetTimeSettingsgroupBox";
-            this.internetTimeSettingsgroupBox.TabStop = false;
+            this.internetTimeSettingsGroupBox.Controls.Add(this.internetTimeSetButton);
+            this.internetTimeSettingsGroupBox.Controls.Add(this.internetTimeGetButton);
+            this.internetTimeSettingsGroupBox.Controls.Add(this.periodDimLabel);
+            this.internetTimeSettingsGroupBox.Controls.Add(this.synchronizeWithAnInternetTimeServerCheckBox);
+            this.internetTimeSettingsGroupBox.Controls.Add(this.useSynchronizationModuleCheckBox);
+            this.internetTimeSettingsGroupBox.Controls.Add(this.periodLabel);
+            this.internetTimeSettingsGroupBox.Controls.Add(this.periodTextBox);
+            this.internetTimeSettingsGroupBox.Controls.Add(this.server4Label);
+            this.internetTimeSettingsGroupBox.Controls.Add(this.server3Label);
+            this.internetTimeSettingsGroupBox.Controls.Add(this.server2Label);
+            this.internetTimeSettingsGroupBox.Controls.Add(this.server4TextBox);
+            this.internetTimeSettingsGroupBox.Controls.Add(this.server3TextBox);
+            this.internetTimeSettingsGroupBox.Controls.Add(this.server2TextBox);
+            this.internetTimeSettingsGroupBox.Controls.Add(this.server1TextBox);
+            this.internetTimeSettingsGroupBox.Controls.Add(this.server1Label);
+            this.internetTimeSettingsGroupBox.ForeColor = System.Drawing.SystemColors.ControlText;
+            resources.ApplyResources(this.internetTimeSettingsGroupBox, "internetTimeSettingsGroupBox");
+            this.internetTimeSettingsGroupBox.Name = "internetTimeSettingsGroupBox";
+            this.internetTimeSettingsGroupBox.TabStop = false;
             // 
             // internetTimeSetButton
             // 
@@ -623,11 +623,11 @@ namespace Downloader
             resources.ApplyResources(this.periodDimLabel, "periodDimLabel");
             this.periodDimLabel.Name = "periodDimLabel";
             // 
-            // SynchronizeWithAnInternetTimeServerCheckBox
+            // synchronizeWithAnInternetTimeServerCheckBox
             // 
-            resources.ApplyResources(this.SynchronizeWithAnInternetTimeServerCheckBox, "SynchronizeWithAnInternetTimeServerCheckBox");
-            this.SynchronizeWithAnInternetTimeServerCheckBox.Name = "SynchronizeWithAnInternetTimeServerCheckBox";
-            this.SynchronizeWithAnInternetTimeServerCheckBox.UseVisualStyleBackColor = true;
+            resources.ApplyResources(this.synchronizeWithAnInternetTimeServerCheckBox, "synchronizeWithAnInternetTimeServerCheckBox");
+            this.synchronizeWithAnInternetTimeServerCheckBox.Name = "synchronizeWithAnInternetTimeServerCheckBox";
+            this.synchronizeWithAnInternetTimeServerCheckBox.UseVisualStyleBackColor = true;
             // 
             // useSynchronizationModuleCheckBox
             // 
@@ -650,10 +650,10 @@ namespace Downloader
             this.periodTextBox.Validating += new System.ComponentModel.CancelEventHandler(this.periodTextBox_Validating);
             this.periodTextBox.Validated += new System.EventHandler(this.textBox_Validated);
             // 
-            // sever4Label
+            // server4Label
             // 
-            resources.ApplyResources(this.sever4Label, "sever4Label");
-            this.sever4Label.Name = "sever4Label";
+            resources.ApplyResources(this.server4Label, "server4Label");
+            this.server4Label.Name = "server4Label";
             // 
             // server3Label
             // 
@@ -754,8 +754,8 @@ namespace Downloader
             this.internetTimeGroupBox.ResumeLayout(false);
             this.internetTimeStatusGroupBox.ResumeLayout(false);
             this.internetTimeStatusGroupBox.PerformLayout();
-            this.internetTimeSettingsgroupBox.ResumeLayout(false);
-            this.internetTimeSettingsgroupBox.PerformLayout();
+            this.internetTimeSettingsGroupBox.ResumeLayout(false);
+            this.internetTimeSettingsGroupBox.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.errorProvider)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
@@ -814,15 +814,15 @@ namespace Downloader
         private System.Windows.Forms.Label serverTimeLabel;
         private System.Windows.Forms.Label rtcTimeLabel;
         private System.Windows.Forms.TextBox rtcTimeTextBox;
-        private System.Windows.Forms.GroupBox internetTimeSettingsgroupBox;
+        private System.Windows.Forms.GroupBox internetTimeSettingsGroupBox;
         private System.Windows.Forms.Button internetTimeSetButton;
         private System.Windows.Forms.Button internetTimeGetButton;
         private System.Windows.Forms.Label periodDimLabel;
-        private System.Windows.Forms.CheckBox SynchronizeWithAnInternetTimeServerCheckBox;
+        private System.Windows.Forms.CheckBox synchronizeWithAnInternetTimeServerCheckBox;
         private System.Windows.Forms.CheckBox useSynchronizationModuleCheckBox;
         private System.Windows.Forms.Label periodLabel;
         private System.Windows.Forms.TextBox periodTextBox;
-        private System.Windows.Forms.Label sever4Label;
+        private System.Windows.Forms.Label server4Label;
         private System.Windows.Forms.Label server3Label;
         private System.Windows.Forms.Label server2Label;
         private System.Windows.Forms.TextBox server4TextBox;

@@ -479,7 +479,7 @@ namespace Downloader
             uint t = ModbusUtility.GetUInt32(eventArgs.ushortData[64], eventArgs.ushortData[65]);
             periodTextBox.Text = (t / 1000).ToString();
             useSynchronizationModuleCheckBox.Checked = (eventArgs.ushortData[66] > 0);
-            SynchronizeWithAnInternetTimeServerCheckBox.Checked = (eventArgs.ushortData[67] > 0);
+            synchronizeWithAnInternetTimeServerCheckBox.Checked = (eventArgs.ushortData[67] > 0);
 
             // Set stays disabled until the settings have been read at least once.
             internetTimeSetButton.Enabled = true;
@@ -503,7 +503,7 @@ namespace Downloader
             data[64] = (ushort)(t >> 16);
             data[65] = (ushort)(t & 0xFFFF);
             data[66] = (ushort)(useSynchronizationModuleCheckBox.Checked?1:0);
-            data[67] = (ushort)(SynchronizeWithAnInternetTimeServerCheckBox.Checked ? 1 : 0);
+            data[67] = (ushort)(synchronizeWithAnInternetTimeServerCheckBox.Checked ? 1 : 0);
 
             mbApp.mbClient.TryWriteMultipleRegisters(slaveAddress, 64900, data, timeout, null, _onExceptionWriteUtcTime, _onTimeoutWriteUtcTime);
 
